@@ -1,0 +1,24 @@
+using UnityEngine;
+
+public class FailCheck : MonoBehaviour
+{
+    // Start is called before the first frame update
+    void Start()
+    {
+        
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        
+    }
+    public  void OnTriggerEnter(Collider col)
+    {
+        // Root tag check lets any collider on the player's vehicle bring up the fail screen.
+        if(col.gameObject.transform.root.tag=="Player")
+        {
+            LevelComplete.obj.ShowLevelFail();
+        }
+    }
+}
