@@ -27,9 +27,10 @@ public class CashInGame : MonoBehaviour
     }
     public void TotalCashUpdate()
     {
+        TotalCash.text = GameManager.GetAvailableCash().ToString();
     }
     public void OnPlusClick()
     {
-       
+        LevelComplete.obj.OnCashClick();
     }
 }

@@ -488,10 +488,12 @@ public class LevelComplete : MonoBehaviour
 
     public void OnTweeterShareClick()
     {
+        Application.OpenURL("https://twitter.com/intent/tweet?text=" + System.Uri.EscapeDataString(AdsManager.Instance.shareMessage));
     }
 
     public void OnWhatsappShareClick()
     {
+        Application.OpenURL("https://api.whatsapp.com/send?text=" + System.Uri.EscapeDataString(AdsManager.Instance.shareMessage));
     }
 
     public void AnimateUnlockAllVehicles()

@@ -28,7 +28,7 @@ namespace CoverShooter
 			// surface instead of inside it.
 			instance.transform.position = hit.Position + (hit.Normal * 0.1f);
 			instance.SetActive(true);
-			Destroy(instance, 4f);
+			Destroy(instance, DestroyAfter);
 		}
 
 		#endregion
