@@ -32,7 +32,7 @@ namespace UnityEngine
         /// <summary>Takes effect at the end of the frame, or once t seconds of scaled time have passed.</summary>
         public static void Destroy(Object obj, float t = 0f) => FrameLoop.Schedule(obj, null, t, 0f);
 
-        public static void DontDestroyOnLoad(Object target) => (target as Component)?.gameObject.Keep();
+        public static void DontDestroyOnLoad(Object target) => (target as GameObject ?? ((Component)target).gameObject).Keep();
     }
 
     public class GameObject : Object

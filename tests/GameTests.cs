@@ -131,7 +131,10 @@ public class GameTests
     [InlineData("AvatarThemeButton", "Avatar1")]
     public void ThemeButtonsLoadTheirScenes(string button, string scene)
     {
+        var ads = AdsManager.Instance;
         Play("click Menu." + button);
+        Assert.Same(ads, AdsManager.Instance);
+        Assert.Single(FrameLoop.objects, o => o.name == "AdsManager");
         Assert.Equal(scene, Application.loadedLevelName);
         Assert.Equal(scene, Menu.loadedlevelname);
         Assert.False(Scene("mpage"));
