@@ -53,8 +53,9 @@ public static class Host
                     break;
                 case "enter":
                     var trigger = Find(arg).gameObject;
-                    if (!trigger.GetComponent<Collider>().enabled)
-                        throw new Exception(arg + "'s collider is disabled");
+                    var collider = trigger.GetComponent<Collider>();
+                    if (collider == null || !collider.enabled)
+                        throw new Exception(arg + " has no enabled collider");
                     trigger.SendMessage("OnTriggerEnter", player);
                     break;
                 case "hit":
@@ -101,7 +102,9 @@ public static class Host
         return dot > 0 ? (arg.Substring(0, dot), arg.Substring(dot + 1)) : throw new Exception("write Type.member");
     }
 
-    static float Number(string[] words, int index) => float.Parse(words[index], CultureInfo.InvariantCulture);
+    static float Number(string[] words, int index) =>
+        words.Length > index && float.TryParse(words[index], NumberStyles.Float, CultureInfo.InvariantCulture, out var number)
+            ? number : throw new Exception("write " + words[0] + (words[0] == "hit" ? " x y z" : " seconds") + " in numbers");
 
     static Type Named(string name) =>
         typeof(Menu).Assembly.GetTypes().FirstOrDefault(t => t.Name == name || t.FullName == name) ?? throw new Exception("no type " + name);

@@ -120,6 +120,8 @@ namespace UnityEngine
         public Transform transform => gameObject.transform;
         public string tag => gameObject.tag;
         public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();
+
+        public override string ToString() => gameObject.name + " (" + GetType().Name + ")";
     }
 
     public class Transform : Component

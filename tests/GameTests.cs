@@ -225,7 +225,7 @@ public class GameTests
         Play("click Menu.OnMissionTheme", "enter TaskTrigger");
         Assert.True(Active("MapCanvas") && Active("AllTasksInEachTheme" + TasksOn.TaskNum));
         Assert.Same(Scene("Player").transform, MapCanvasController.Instance.playerTransform);
-        Assert.Contains("collider is disabled", Play("enter TaskTrigger"));
+        Assert.Contains("has no enabled collider", Play("enter TaskTrigger"));
         Play("wait 2.5");
         Assert.True(Active("TaskBg"));
         Assert.False(Active("mobilecontrols") || Active("pausebtn"));
