@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -38,9 +39,6 @@ public class AdsManager : MonoBehaviour
     public int freeCashAmount = 500;
     public string storeUrl = "https://play.google.com/store/apps/details?id=com.samplestudiogames.driving";
     public string moreGamesUrl = "https://play.google.com/store/apps/developer?id=Sample+Studio+Games";
-
-    ReachedPage _statusPage;
-    int _statusLevel;
 
     void Awake()
     {
@@ -84,14 +82,13 @@ public class AdsManager : MonoBehaviour
 
     public void SetStatusWithDelay(ReachedPage page, float delay, int level = 0)
     {
-        _statusPage = page;
-        _statusLevel = level;
-        Invoke("DelayedStatus", delay);
+        StartCoroutine(StatusAfterDelay(page, delay, level));
     }
 
-    public void DelayedStatus()
+    IEnumerator StatusAfterDelay(ReachedPage page, float delay, int level)
     {
-        SetStatus(_statusPage, _statusLevel);
+        yield return new WaitForSeconds(delay);
+        SetStatus(page, level);
     }
 
     public void ShowRewardedVideo(RewardType type)

@@ -2,6 +2,7 @@
 // frame loop that Unity runs (scene loads, Awake, OnEnable, Start, Update, timed Invokes), for the
 // host alone. It draws, plays and simulates nothing.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -164,6 +165,9 @@ namespace UnityEngine
 
         public void CancelInvoke() => FrameLoop.Cancel(this);
 
+        /// <summary>Runs the routine up to its first yield; a WaitForSeconds resumes it after that much scaled time.</summary>
+        public void StartCoroutine(IEnumerator routine) => FrameLoop.Resume(this, routine);
+
         public static void print(object message) => Debug.Log(message);
 
         internal void Enable()
@@ -201,6 +205,7 @@ namespace UnityEngine
         {
             public Object target;
             public string method;
+            public IEnumerator routine;
             public float due, rate;
         }
 
@@ -252,6 +257,8 @@ namespace UnityEngine
                     timers.Remove(next);
                 if (!next.target)
                     timers.Remove(next);
+                else if (next.routine != null)
+                    Resume((MonoBehaviour)next.target, next.routine);
                 else if (next.method == null)
                     (next.target as GameObject)?.Kill();
                 else
@@ -262,6 +269,12 @@ namespace UnityEngine
 
         internal static void Schedule(Object target, string method, float delay, float rate) =>
             timers.Add(new Timer { target = target, method = method, due = Time.time + delay, rate = rate });
+
+        internal static void Resume(MonoBehaviour target, IEnumerator routine)
+        {
+            if (routine.MoveNext())
+                timers.Add(new Timer { target = target, routine = routine, due = Time.time + ((routine.Current as WaitForSeconds)?.seconds ?? 0f) });
+        }
 
         internal static void Cancel(MonoBehaviour target) => timers.RemoveAll(t => t.target == target && t.method != null);
     }
@@ -378,8 +391,11 @@ namespace UnityEngine
 
     public class WaitForSeconds
     {
+        internal readonly float seconds;
+
         public WaitForSeconds(float seconds)
         {
+            this.seconds = seconds;
         }
     }
 

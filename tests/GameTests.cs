@@ -196,9 +196,10 @@ public class GameTests
     public void FailZoneShowsLevelFail()
     {
         PlayerPrefs.SetInt("LevelNo", 2);
-        var seen = Play("click Menu.RampTheme", "enter FailCheck", "wait 1");
+        var seen = Play("click Menu.RampTheme", "enter FailCheck", "wait 3");
         Assert.True(Active("LevelFailBg"));
-        Assert.Contains("Ad status: LevelFail, level 2", seen);
+        Assert.Single(seen.Split('\n'), line => line.StartsWith("Ad status: LevelFail, level 2"));
+        Assert.Contains("Ad status: Menu, level 0", seen);
     }
 
     [Fact]
