@@ -75,8 +75,9 @@ public static class Host
                 case "get":
                     var (owner, name) = Member(arg);
                     var flags = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static;
-                    var field = Named(owner).GetField(name, flags);
-                    var property = Named(owner).GetProperty(name, flags);
+                    var ownerType = Named(owner);
+                    var field = ownerType.GetField(name, flags);
+                    var property = ownerType.GetProperty(name, flags);
                     if (field == null && property == null)
                         throw new Exception(owner + " has no static " + name);
                     Console.WriteLine(arg + " = " + (field != null ? field.GetValue(null) : property.GetValue(null)));
@@ -109,8 +110,11 @@ public static class Host
     static Type Named(string name) =>
         typeof(Menu).Assembly.GetTypes().FirstOrDefault(t => t.Name == name || t.FullName == name) ?? throw new Exception("no type " + name);
 
-    static Component Find(string type) =>
-        FrameLoop.objects.Select(o => o.GetComponent(Named(type))).FirstOrDefault(c => c != null) ?? throw new Exception("no " + type + " in this scene");
+    static Component Find(string typeName)
+    {
+        var type = Named(typeName);
+        return FrameLoop.objects.Select(o => o.GetComponent(type)).FirstOrDefault(c => c != null) ?? throw new Exception("no " + typeName + " in this scene");
+    }
 
     static void Show(GameObject o)
     {
