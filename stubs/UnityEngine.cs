@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine: only the members that the game's scripts call, and FrameLoop, the
-// frame loop that Unity runs (scene loads, Awake, OnEnable, Start, Update, timed Invokes), for the
-// host alone. It draws, plays and simulates nothing.
+// frame loop that Unity runs (scene loads, Awake, OnEnable, Start, Update, timed Invokes and
+// coroutines), for the host alone. It draws, plays and simulates nothing.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -267,13 +267,13 @@ namespace UnityEngine
             key = null;
         }
 
-        internal static void Schedule(Object target, string method, float delay, float rate) =>
-            timers.Add(new Timer { target = target, method = method, due = Time.time + delay, rate = rate });
+        internal static void Schedule(Object target, string method, float delay, float rate, IEnumerator routine = null) =>
+            timers.Add(new Timer { target = target, method = method, routine = routine, due = Time.time + delay, rate = rate });
 
         internal static void Resume(MonoBehaviour target, IEnumerator routine)
         {
             if (routine.MoveNext())
-                timers.Add(new Timer { target = target, routine = routine, due = Time.time + ((routine.Current as WaitForSeconds)?.seconds ?? 0f) });
+                Schedule(target, null, (routine.Current as WaitForSeconds)?.seconds ?? 0f, 0f, routine);
         }
 
         internal static void Cancel(MonoBehaviour target) => timers.RemoveAll(t => t.target == target && t.method != null);
