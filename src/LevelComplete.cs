@@ -541,6 +541,7 @@ public class LevelComplete : MonoBehaviour
     public void pauseRetry()
     {
         Time.timeScale = 1;
+        ResetVars();
         SceneManager.LoadScene(SceneManager.GetActiveScene().name);
     }
     public void pausemoregames()

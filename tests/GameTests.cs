@@ -347,9 +347,12 @@ public class GameTests
     [InlineData("OnHomeClick", "Menu")]
     public void LeavingAPausedLevelRestoresTime(string button, string scene)
     {
-        Play("click Menu.RampTheme", "click LevelComplete.OnPauseClick", "click LevelComplete." + button);
+        Play("click Menu.RampTheme", "click LevelComplete.OnPauseClick");
+        EnterStartStunts.startedstunts = true;
+        Play("click LevelComplete." + button);
         Assert.Equal(scene, Application.loadedLevelName);
         Assert.Equal(1f, Time.timeScale);
+        Assert.False(EnterStartStunts.startedstunts);
     }
 
     [Fact]
