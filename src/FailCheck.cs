@@ -15,8 +15,8 @@ public class FailCheck : MonoBehaviour
     }
     public  void OnTriggerEnter(Collider col)
     {
-        // Root tag check lets any collider on the player's vehicle bring up the fail screen.
-        if(col.gameObject.transform.root.tag=="Player")
+        // Root tag check lets any collider on the player's vehicle bring up the fail screen, once.
+        if(col.gameObject.transform.root.tag=="Player" && !LevelComplete.obj.LevelFailBg.activeInHierarchy)
         {
             LevelComplete.obj.ShowLevelFail();
         }

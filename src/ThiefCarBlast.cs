@@ -16,11 +16,13 @@ public class ThiefCarBlast : MonoBehaviour
     {
         
     }
+    bool caught;
     void OnTriggerEnter(Collider c)
     {
-        // Any collider under the player's root sets off the blast.
-        if (c.gameObject.transform.root.tag=="Player")
+        // Any collider under the player's root sets off the blast, once.
+        if (c.gameObject.transform.root.tag=="Player" && !caught)
         {
+            caught = true;
             CarBlastParticle.SetActive(true);
             CarBody.GetComponent<MeshRenderer>().material = NewMaterial;
             // Leaves the blast two seconds to play before the mission completes.

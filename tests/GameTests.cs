@@ -196,7 +196,7 @@ public class GameTests
     public void FailZoneShowsLevelFail()
     {
         PlayerPrefs.SetInt("LevelNo", 2);
-        var seen = Play("click Menu.RampTheme", "enter FailCheck", "wait 3");
+        var seen = Play("click Menu.RampTheme", "enter FailCheck", "enter FailCheck", "wait 3");
         Assert.True(Active("LevelFailBg"));
         Assert.Single(seen.Split('\n'), line => line.StartsWith("Ad status: LevelFail, level 2"));
         Assert.Contains("Ad status: Menu, level 0", seen);
@@ -253,7 +253,7 @@ public class GameTests
     [Fact]
     public void CaughtThiefCompletesTheMission()
     {
-        Play("click Menu.OnMissionTheme", "enter ThiefCarBlast");
+        Play("click Menu.OnMissionTheme", "enter ThiefCarBlast", "enter ThiefCarBlast");
         Assert.True(Active("CarBlastParticle"));
         Assert.Equal("NewMaterial", Scene("CarBody").GetComponent<MeshRenderer>().material.name);
         Assert.False(Active("LCPage"));
