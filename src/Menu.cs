@@ -90,10 +90,8 @@ public class Menu : MonoBehaviour {
 	}
 
 	public void CameraRotate(){
-		// Two RotateTo calls on the same object with different axes. Each one sets only the axis
-		// it names.
-		iTween.RotateTo (cam, iTween.Hash ("y", -150, "time", 5, "delay",3.5));
-		iTween.RotateTo (cam, iTween.Hash ("x", -6.2f, "time", 5, "delay",3.5));
+		// One RotateTo for both axes: a second RotateTo on the same object would cancel the first.
+		iTween.RotateTo (cam, iTween.Hash ("y", -150, "x", -6.2f, "time", 5, "delay",3.5));
 		Invoke ("Cam" ,1);
 	
 
@@ -103,14 +101,14 @@ public class Menu : MonoBehaviour {
 		Invoke ("MovZ" , 2);
 	}
 	public void MovZ(){
-		iTween.MoveTo (cam, iTween.Hash ("z", 482, "time", 12));
+		// A new MoveTo cancels the running rise, so this one carries it on to 864.
+		iTween.MoveTo (cam, iTween.Hash ("y", 864, "z", 482, "time", 12));
 		Invoke ("XRot",1.5f);
 
 	}
 
 	public void XRot(){
-		iTween.RotateTo (cam, iTween.Hash ("x", .2f, "time", 5, "delay",3.5));
-		iTween.RotateTo (cam, iTween.Hash ("y", -137, "time", 5, "delay",3.5));
+		iTween.RotateTo (cam, iTween.Hash ("x", .2f, "y", -137, "time", 5, "delay",3.5));
 
 	}
 
