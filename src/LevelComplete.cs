@@ -116,21 +116,19 @@ public class LevelComplete : MonoBehaviour
     /// </summary>
     public int GetLCCount()
     {
-        int lcCOunt = PlayerPrefs.GetInt("StuntUltraCOunt", 0);
+        int lcCount = PlayerPrefs.GetInt("StuntUltraCOunt", 0);
 
         if (!PlayerPrefs.HasKey("StuntUltraCOunt"))
         {
             PlayerPrefs.SetInt("StuntUltraCOunt", 0);
         }
 
-        return lcCOunt;
+        return lcCount;
     }
 
     public void SetCountInc()
     {
-        int tem = GetLCCount();
-        tem++;
-        PlayerPrefs.SetInt("StuntUltraCOunt", tem);
+        PlayerPrefs.SetInt("StuntUltraCOunt", GetLCCount() + 1);
     }
 
     public void SetScreenShot(Sprite spr)
@@ -206,7 +204,7 @@ public class LevelComplete : MonoBehaviour
             PlayerPrefs.GetInt("LevelNo"));
     }
 
-    bool _isplayeed = false;
+    bool _isDoubleRewardPlayed = false;
 
     /// <summary>
     /// Every call awards earnedStuntCash and increments the level-complete count. Calling it twice
@@ -217,7 +215,7 @@ public class LevelComplete : MonoBehaviour
         Debug.LogError("CalllllleeeD");
         // Re-enables the double-reward button for the new result. OnApplicationFocus reads this
         // flag.
-        _isplayeed = false;
+        _isDoubleRewardPlayed = false;
         LCPage.SetActive(true);
         RVehicleStarter.obj.mobilecontrols.SetActive(false);
 
@@ -267,7 +265,7 @@ public class LevelComplete : MonoBehaviour
     /// </summary>
     void OnApplicationFocus()
     {
-        if (_isplayeed)
+        if (_isDoubleRewardPlayed)
         {
             doublereward.interactable = false;
         }
@@ -324,14 +322,14 @@ public class LevelComplete : MonoBehaviour
         // The loop indexes rateLevels with the count of shareLevels, so rateLevels must have at
         // least as many entries. A share match at an index wins over a rate match at the same
         // index.
-        int lcCOunt = GetLCCount();
+        int lcCount = GetLCCount();
         bool isShareConditionMet = false;
         if (AdsManager.Instance)
         {
 
             for (int i = 0; i < AdsManager.Instance.shareLevels.Count; i++)
             {
-                if (AdsManager.Instance.shareLevels[i] == lcCOunt)
+                if (AdsManager.Instance.shareLevels[i] == lcCount)
                 {
                     // The popup is delayed by 3 seconds. The scene reloads only after the popup is
                     // closed through RateNShareCLose.
@@ -339,7 +337,7 @@ public class LevelComplete : MonoBehaviour
                     isShareConditionMet = true;
                     break;
                 }
-                else if (AdsManager.Instance.rateLevels[i] == lcCOunt && !AdsManager.Instance.IsRated)
+                else if (AdsManager.Instance.rateLevels[i] == lcCount && !AdsManager.Instance.IsRated)
                 {
                     Invoke("ShowRatePoup", 3);
                     isShareConditionMet = true;
@@ -359,20 +357,20 @@ public class LevelComplete : MonoBehaviour
     /// </summary>
     public void OnRetryClick()
     {
-        int lcCOunt = GetLCCount();
+        int lcCount = GetLCCount();
         bool isShareConditionMet = false;
         if (AdsManager.Instance)
         {
 
             for (int i = 0; i < AdsManager.Instance.shareLevels.Count; i++)
             {
-                if (AdsManager.Instance.shareLevels[i] == lcCOunt)
+                if (AdsManager.Instance.shareLevels[i] == lcCount)
                 {
                     Invoke("ShowSharePopup", .5f);
                     isShareConditionMet = true;
                     break;
                 }
-                else if (AdsManager.Instance.rateLevels[i] == lcCOunt && !AdsManager.Instance.IsRated)
+                else if (AdsManager.Instance.rateLevels[i] == lcCount && !AdsManager.Instance.IsRated)
                 {
                     Invoke("ShowRatePoup", .5f);
                     isShareConditionMet = true;
@@ -405,7 +403,7 @@ public class LevelComplete : MonoBehaviour
             AdsManager.Instance.ShowRewardedVideo(RewardType.DoubleReward);
             // The flag is set as soon as the video is requested, not when the reward arrives, so
             // the button locks on the next focus even if the video is skipped.
-            _isplayeed = true;
+            _isDoubleRewardPlayed = true;
     }
 
     public void FreeCashClick()
