@@ -46,7 +46,7 @@ public class AmbiColor : MonoBehaviour
     public void Retry()
     {
         // Reloads the active scene by name, which restarts the level from scratch.
-        UnityEngine.SceneManagement.SceneManager.LoadScene(UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        SceneManager.LoadScene(SceneManager.GetActiveScene().name);
 
     }
     /// <summary>

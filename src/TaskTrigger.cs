@@ -25,7 +25,7 @@ public class TaskTrigger : MonoBehaviour
             MapCanvas.SetActive(true);
             Debug.LogError("CanAssignTask");
             Debug.LogError(TasksOn.TaskNum + "TaskNum");
-            MapCanvasController.Instance.playerTransform = Co.gameObject.transform.root.gameObject.transform;
+            MapCanvasController.Instance.playerTransform = Co.gameObject.transform.root;
             // Disabling the collider makes the task trigger fire only once.
             gameObject.GetComponent<BoxCollider>().enabled = false;
             // The briefing appears 2.5 seconds after the map opens.

@@ -12,8 +12,7 @@ public class TasksOn : MonoBehaviour
     {
        // The integer Random.Range excludes its maximum, so TaskNum runs from 0 to Length-1.
        TaskNum= Random.Range(0, AllTasksInEachTheme.Length);
-            GameObject g = AllTasksInEachTheme[TaskNum];
-            g.SetActive(true);
+            AllTasksInEachTheme[TaskNum].SetActive(true);
     }
 
     // Update is called once per frame
