@@ -171,10 +171,10 @@ public static class Host
         Add<RVehicleStarter>("RVehicleStarter");
         Add<CashInGame>("CashInGame");
         Add<RCC_EnterExitCar>("RCC_EnterExitCar");
-        var exit = Add<Exitttt>("TimerCanvas", null, false);
+        var timer = Add<Exitttt>("TimerCanvas", null, false);
         var popup = Add<TaskPopUpHandler>("TaskBg", p =>
         {
-            p.TimerCanvas = exit.gameObject;
+            p.TimerCanvas = timer.gameObject;
             p.PauseButt = levelComplete.pausebtn;
         }, false);
         var map = new GameObject("MapCanvas");
